@@ -22,7 +22,7 @@ namespace convert_bin_to_heade_file
                     binFilePathName = i;
                     Console.WriteLine("Bin file directory = {0}", binFilePathName);
 
-                    int lastSeparatorIndex = i.LastIndexOf("\\");// the index of the last appearance of \
+                    int lastSeparatorIndex = i.LastIndexOf(Path.DirectorySeparatorChar);// the index of the last appearance of \
                     string parentDirectory = Path.GetDirectoryName(currentDirectory);//strip the build configuration folder
                     headerFilePathName = Path.Combine(parentDirectory, binFilePathName.Substring(lastSeparatorIndex + 1).Replace(".bin", ".hpp"));
                     Console.WriteLine("Header file directory = {0}", headerFilePathName);
