@@ -42,7 +42,7 @@ namespace convert_bin_to_heade_file
 
 
             /*read bin file*/
-            byte[] ledBoardFmwBytes = File.ReadAllBytes(binFilePathName);
+            byte[] firmwareBytes = File.ReadAllBytes(binFilePathName);
 
 
             /*create header file*/
@@ -62,9 +62,9 @@ namespace convert_bin_to_heade_file
             }
 
             /*write text and data inside binary file to header file*/
-            for (int i = 0; i < ledBoardFmwBytes.Length; i++)
+            for (int i = 0; i < firmwareBytes.Length; i++)
             {
-                File.AppendAllText(headerFilePathName, string.Format("0x{0:u}", ledBoardFmwBytes[i].ToString("X2")) + (i + 1 < ledBoardFmwBytes.Length ? ',' : ' '));
+                File.AppendAllText(headerFilePathName, string.Format("0x{0:u}", firmwareBytes[i].ToString("X2")) + (i + 1 < firmwareBytes.Length ? ',' : ' '));
                 if ((i + 1) % 16 == 0)//end at 16 bytes
                 {
                     File.AppendAllText(headerFilePathName, Environment.NewLine);
