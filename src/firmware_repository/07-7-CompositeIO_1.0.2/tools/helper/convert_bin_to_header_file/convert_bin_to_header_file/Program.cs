@@ -22,7 +22,7 @@ namespace convert_bin_to_heade_file
                     binFilePathName = i;
                     Console.WriteLine("Bin file directory = {0}", binFilePathName);
 
-                    int lastSeparatorIndex = i.LastIndexOf(Path.DirectorySeparatorChar);// the index of the last appearance of \
+                    int lastSeparatorIndex = i.LastIndexOf(Path.DirectorySeparatorChar);// the index of the last directory separator
                     string parentDirectory = Path.GetDirectoryName(currentDirectory);//strip the build configuration folder
                     headerFilePathName = Path.Combine(parentDirectory, binFilePathName.Substring(lastSeparatorIndex + 1).Replace(".bin", ".hpp"));
                     Console.WriteLine("Header file directory = {0}", headerFilePathName);
@@ -64,7 +64,7 @@ namespace convert_bin_to_heade_file
             /*write text and data inside binary file to header file*/
             for (int i = 0; i < firmwareBytes.Length; i++)
             {
-                File.AppendAllText(headerFilePathName, string.Format("0x{0:u}", firmwareBytes[i].ToString("X2")) + (i + 1 < firmwareBytes.Length ? ',' : ' '));
+                File.AppendAllText(headerFilePathName, string.Format("0x{0}", firmwareBytes[i].ToString("X2")) + (i + 1 < firmwareBytes.Length ? ',' : ' '));
                 if ((i + 1) % 16 == 0)//end at 16 bytes
                 {
                     File.AppendAllText(headerFilePathName, Environment.NewLine);
